@@ -31,6 +31,17 @@ namespace Fenritro.Iis.HostsFileManager.Tests
             Assert.Equal("127.0.0.1 web" + Environment.NewLine + "::1 site" + Environment.NewLine, File.ReadAllText(HostsFile));
         }
 
+        [Fact]
+        public void CommentWithPunctuationIsReadBack()
+        {
+            HostsFileManagerUtility.AddHost("web", IPAddress.Loopback, "dev, test - do not remove!");
+
+            Assert.Equal("dev, test - do not remove!", Assert.Single(HostsFileManagerUtility.GetAllEntries()).Comment);
+            Assert.True(HostsFileManagerUtility.ContainsHost("web"));
+            HostsFileManagerUtility.RemoveHost("web");
+            Assert.Empty(HostsFileManagerUtility.GetAllEntries());
+        }
+
         [Theory]
         [InlineData("a b", null)]
         [InlineData("a#b", null)]

@@ -3,7 +3,11 @@
 // calls a module's service in process instead of across the wire.
 using System;
 using System.Collections;
+using System.Reflection;
 using System.Runtime.CompilerServices;
+using System.Runtime.ExceptionServices;
+using System.Windows.Forms;
+using Microsoft.Web.Management.Server;
 
 [assembly: InternalsVisibleTo("InetMgr")]
 [assembly: InternalsVisibleTo("Fenritro.Iis.HostsFileManager.Tests")]
@@ -90,6 +94,127 @@ namespace Microsoft.Web.Management.Server
         public void Add(int key, object value)
         {
             values.Add(key, value);
+        }
+    }
+}
+
+namespace Microsoft.Web.Management.Client
+{
+    public abstract class Module : IServiceProvider
+    {
+        IServiceProvider serviceProvider;
+
+        public ModuleInfo ModuleInfo { get; private set; }
+
+        protected internal virtual void Initialize(IServiceProvider serviceProvider, ModuleInfo moduleInfo)
+        {
+            this.serviceProvider = serviceProvider;
+            ModuleInfo = moduleInfo;
+        }
+
+        public object GetService(Type serviceType)
+        {
+            return serviceProvider.GetService(serviceType);
+        }
+    }
+
+    public interface IControlPanel
+    {
+        void RegisterPage(ModulePageInfo pageInfo);
+    }
+
+    public sealed class ModulePageInfo
+    {
+        public ModulePageInfo(Module associatedModule, Type pageType, string title, string description)
+        {
+            AssociatedModule = associatedModule;
+            PageType = pageType;
+            Title = title;
+        }
+
+        public Module AssociatedModule { get; private set; }
+
+        public Type PageType { get; private set; }
+
+        public string Title { get; private set; }
+    }
+
+    /// <summary>
+    /// Makes proxies whose calls reach, in process, the service of the provider that the module
+    /// was registered under.
+    /// </summary>
+    public sealed class Connection
+    {
+        readonly ModuleProvider[] providers;
+
+        internal Connection(params ModuleProvider[] providers)
+        {
+            this.providers = providers;
+        }
+
+        public ModuleServiceProxy CreateProxy(Module module, Type proxyType)
+        {
+            ModuleProvider provider = Array.Find(providers, p => p.Name == module.ModuleInfo.Name);
+            ModuleServiceProxy proxy = (ModuleServiceProxy)Activator.CreateInstance(proxyType);
+            proxy.service = Activator.CreateInstance(provider.ServiceType, true);
+            return proxy;
+        }
+    }
+
+    public abstract class ModuleServiceProxy
+    {
+        internal object service;
+
+        /// <summary>
+        /// Calls the service's public method of that name that is marked as a service method, and
+        /// rethrows what it throws.
+        /// </summary>
+        protected object Invoke(string methodName, params object[] parameters)
+        {
+            MethodInfo method = service.GetType().GetMethod(methodName);
+            if (method == null || !method.IsDefined(typeof(ModuleServiceMethodAttribute), true))
+            {
+                throw new MissingMethodException(service.GetType().FullName, methodName);
+            }
+
+            try
+            {
+                return method.Invoke(service, parameters);
+            }
+            catch (TargetInvocationException e)
+            {
+                ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+                throw;
+            }
+        }
+    }
+}
+
+namespace Microsoft.Web.Management.Client.Win32
+{
+    public class ModulePage : ContainerControl
+    {
+        protected Module Module { get; private set; }
+
+        protected Connection Connection
+        {
+            get
+            {
+                return (Connection)Module.GetService(typeof(Connection));
+            }
+        }
+
+        /// <summary>
+        /// Called by the host when it first shows the page.
+        /// </summary>
+        internal void Activate(Module module)
+        {
+            Module = module;
+            OnActivated(true);
+        }
+
+        protected virtual void OnActivated(bool initialActivation)
+        {
         }
     }
 }

@@ -14,8 +14,7 @@ using Xunit;
 namespace Fenritro.Iis.HostsFileManager.Tests
 {
     /// <summary>
-    /// Plays IIS Manager: loads the client module that the provider names, and calls the service
-    /// through the proxy that the connection makes for that module.
+    /// Plays IIS Manager for the client module that the provider names.
     /// </summary>
     public class HostsFileModuleTests : HostsFileTests, IServiceProvider, IControlPanel
     {

@@ -6,9 +6,7 @@ using Xunit;
 namespace Fenritro.Iis.HostsFileManager.Tests
 {
     /// <summary>
-    /// Under Mono on Linux the hosts file is the relative path "drivers\etc\hosts", so each test
-    /// works in a fresh temporary folder; the tests share one collection so they don't run in
-    /// parallel.
+    /// Each test works on the hosts file of a fresh temporary working folder, one at a time.
     /// </summary>
     [Collection("hosts file")]
     public abstract class HostsFileTests : IDisposable

@@ -31,9 +31,6 @@ namespace Microsoft.Web.Management.Server
 
         public abstract Type ServiceType { get; }
 
-        /// <summary>
-        /// Called by the host with the name under which the provider is registered.
-        /// </summary>
         internal void Initialize(string name)
         {
             Name = name;
@@ -79,22 +76,8 @@ namespace Microsoft.Web.Management.Server
     {
     }
 
-    public sealed class PropertyBag
+    public sealed class PropertyBag : Hashtable
     {
-        readonly Hashtable values = new Hashtable();
-
-        public object this[int key]
-        {
-            get
-            {
-                return values[key];
-            }
-        }
-
-        public void Add(int key, object value)
-        {
-            values.Add(key, value);
-        }
     }
 }
 
@@ -139,10 +122,6 @@ namespace Microsoft.Web.Management.Client
         public string Title { get; private set; }
     }
 
-    /// <summary>
-    /// Makes proxies whose calls reach, in process, the service of the provider that the module
-    /// was registered under.
-    /// </summary>
     public sealed class Connection
     {
         readonly ModuleProvider[] providers;
@@ -165,10 +144,6 @@ namespace Microsoft.Web.Management.Client
     {
         internal object service;
 
-        /// <summary>
-        /// Calls the service's public method of that name that is marked as a service method, and
-        /// rethrows what it throws.
-        /// </summary>
         protected object Invoke(string methodName, params object[] parameters)
         {
             MethodInfo method = service.GetType().GetMethod(methodName);
@@ -204,9 +179,6 @@ namespace Microsoft.Web.Management.Client.Win32
             }
         }
 
-        /// <summary>
-        /// Called by the host when it first shows the page.
-        /// </summary>
         internal void Activate(Module module)
         {
             Module = module;

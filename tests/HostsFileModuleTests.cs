@@ -19,6 +19,7 @@ namespace Fenritro.Iis.HostsFileManager.Tests
     public class HostsFileModuleTests : HostsFileTests, IServiceProvider, IControlPanel
     {
         readonly HostsFileManagerModuleProvider provider = new HostsFileManagerModuleProvider();
+        readonly Connection connection;
         readonly Module module;
         readonly IHostsFileModuleService service;
         ModulePageInfo pageInfo;
@@ -26,15 +27,16 @@ namespace Fenritro.Iis.HostsFileManager.Tests
         public HostsFileModuleTests()
         {
             provider.Initialize("HostsFileManager");
+            connection = new Connection(provider);
             ModuleDefinition definition = provider.GetModuleDefinition(null);
             module = (Module)Activator.CreateInstance(Type.GetType(definition.ClientModuleTypeName, true));
             module.Initialize(this, new ModuleInfo(definition));
-            service = (IHostsFileModuleService)((Connection)GetService(typeof(Connection))).CreateProxy(module, typeof(HostsFileModuleServiceProxy));
+            service = (IHostsFileModuleService)connection.CreateProxy(module, typeof(HostsFileModuleServiceProxy));
         }
 
         public object GetService(Type serviceType)
         {
-            return serviceType == typeof(Connection) ? new Connection(provider) : (object)this;
+            return serviceType == typeof(Connection) ? connection : (object)this;
         }
 
         public void RegisterPage(ModulePageInfo pageInfo)

@@ -11,10 +11,11 @@ namespace Fenritro.Iis.Utility
     public static class HostsFileManagerUtility
     {
         /// <summary>
-        /// Groups: 1 is the address characters, 2 is a single host name of letter-led labels, 3 is
-        /// an optional comment, whatever follows '#'. Lines with several host names do not match.
+        /// Groups: 1 is the address characters, 2 is a single host name of letters, digits, '_',
+        /// '.' and inner '-', 3 is an optional comment, whatever follows '#'. Lines with several
+        /// host names do not match.
         /// </summary>
-        static readonly Regex re = new Regex(@"^\s*([0-9a-fA-F\:\.]+)\s+((?:(?:[a-zA-Z]|[a-zA-Z][a-zA-Z0-9\-]*[a-zA-Z0-9])\.)*(?:[A-Za-z]|[A-Za-z][A-Za-z0-9\-]*[A-Za-z0-9]))\s*(?:\#\s*(.*)){0,1}$");
+        static readonly Regex re = new Regex(@"^\s*([0-9a-fA-F\:\.]+)\s+((?:(?:[a-zA-Z0-9_]|[a-zA-Z0-9_][a-zA-Z0-9_\-]*[a-zA-Z0-9_])\.)*(?:[A-Za-z0-9_]|[A-Za-z0-9_][A-Za-z0-9_\-]*[A-Za-z0-9_]))\s*(?:\#\s*(.*)){0,1}$");
         
         public static void RemoveHost(string host)
         {

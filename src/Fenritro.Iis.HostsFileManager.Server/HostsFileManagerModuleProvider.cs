@@ -1,7 +1,6 @@
 using System;
 
 using Microsoft.Web.Management.Server;
-using Fenritro.Iis.HostsFileManager.Server;
 
 namespace Fenritro.Iis.HostsFileManager.Server
 {
@@ -19,14 +18,14 @@ namespace Fenritro.Iis.HostsFileManager.Server
             }
         }
 
-        public override ModuleDefinition GetModuleDefinition(Microsoft.Web.Management.Server.IManagementContext context)
+        public override ModuleDefinition GetModuleDefinition(IManagementContext context)
         {
             // The client type name is joined to the derived client assembly name to form an
             // assembly-qualified type name.
             return new ModuleDefinition(Name, "Fenritro.Iis.HostsFileManager.Client.HostsFileModule," + AssemblyRef.Client);
         }
 
-        public override bool SupportsScope(Microsoft.Web.Management.Server.ManagementScope scope)
+        public override bool SupportsScope(ManagementScope scope)
         {
             // The module is offered at every management scope.
             return true;

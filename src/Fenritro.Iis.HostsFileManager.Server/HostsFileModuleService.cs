@@ -23,13 +23,13 @@ namespace Fenritro.Iis.HostsFileManager.Server
         public void AddHost(string host, string ipAddress, string comment)
         {
             // IPAddress.Parse throws on a malformed address, so nothing is written in that case.
-            HostsFileManagerUtility.AddHost(host, System.Net.IPAddress.Parse(ipAddress), comment);
+            HostsFileManagerUtility.AddHost(host, IPAddress.Parse(ipAddress), comment);
         }
 
         [ModuleServiceMethod]
         public void UpdateHost(string originalHost, string host, string ipAddress, string comment)
         {
-            HostsFileManagerUtility.UpdateHost(originalHost, host, System.Net.IPAddress.Parse(ipAddress), comment);
+            HostsFileManagerUtility.UpdateHost(originalHost, host, IPAddress.Parse(ipAddress), comment);
         }
 
         [ModuleServiceMethod]

@@ -15,10 +15,8 @@ namespace Fenritro.Iis.HostsFileManager.Server
             {
                 if (client == null)
                 {
-                    System.Reflection.AssemblyName name = typeof(AssemblyRef).Assembly.GetName();
-                    string fullName = name.FullName;
                     // Replaces every ".Server" occurrence in the full name, not only the suffix.
-                    client = fullName.Replace(".Server", ".Client");
+                    client = typeof(AssemblyRef).Assembly.GetName().FullName.Replace(".Server", ".Client");
                 }
                 return client;
             }

@@ -56,9 +56,7 @@ namespace Fenritro.Iis.Utility
                 }
             }
 
-            string[] allLines = new string[lines.Count];
-            lines.CopyTo(allLines, 0);
-            File.WriteAllLines(hostsFilePath, allLines);
+            File.WriteAllLines(hostsFilePath, lines);
         }
 
         public static void UpdateHost(string originalHost, string host, IPAddress ipAddress, string comment)
@@ -123,8 +121,7 @@ namespace Fenritro.Iis.Utility
         {
             // Reads the file on each call; only lines that match the pattern and parse as an
             // address count.
-            var hostsFileEntries = GetAllEntries();
-            foreach (var e in hostsFileEntries)
+            foreach (var e in GetAllEntries())
             {
                 if (e.Host.Equals(host, StringComparison.InvariantCultureIgnoreCase))
                 {
@@ -142,22 +139,17 @@ namespace Fenritro.Iis.Utility
             if (File.Exists(hostsFilePath))
             {
                 Match m;
-                string ip, h, c;
                 IPAddress ipAddress;
                 foreach (string l in File.ReadAllLines(hostsFilePath))
                 {
                     m = re.Match(l);
                     if (m.Success)
                     {
-                        ip = m.Groups[1].Value;
-                        h = m.Groups[2].Value;
-                        c = m.Groups[3].Value;
-
                         // The pattern admits strings like "..:", so the address is parsed again
                         // and non-addresses are skipped.
-                        if (IPAddress.TryParse(ip, out ipAddress))
+                        if (IPAddress.TryParse(m.Groups[1].Value, out ipAddress))
                         {
-                            hostsFileEntries.Add(new HostFileEntry() { Host = h, IPAddress = ipAddress, Comment = c });
+                            hostsFileEntries.Add(new HostFileEntry() { Host = m.Groups[2].Value, IPAddress = ipAddress, Comment = m.Groups[3].Value });
                         }
                     }
                 }
